@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Localization table with one "key;sentence" pair per line. Only the first two fields are used.
+/// </summary>
+public class CSVReader : MonoBehaviour
+{
+    public TextAsset CSVFile;
+
+    private Dictionary<string, string> Datas;
+
+    private static      CSVReader SingletonInstance = null;
+
+    void Awake()
+    {
+        SingletonInstance = this;
+
+        Datas = new Dictionary<string, string>();
+    }
+
+    void Start()
+    {
+        LoadCSV();
+    }
+
+    public static string GetSentence(string Key)
+    {
+        // Throws if the key is missing, or if it is called before this component's Awake.
+        return SingletonInstance.Datas[Key];
+    }
+
+    public void LoadCSV()
+    {
+        Datas.Clear();
+
+        string[]    RawLines = { "\r\n", "\n" };
+
+        // Splits on both CRLF and LF. A trailing newline yields an empty key, and a second blank
+        // line then throws on the duplicate key.
+        string[]    LinesFromText = CSVFile.text.Split(RawLines, System.StringSplitOptions.None);
+        for (int i = 0; i < LinesFromText.Length; i++)
+        {
+            string[]    Key = LinesFromText[i].Split(';');
+
+            // A line with no ';' maps its key to an empty string.
+            Datas.Add(Key[0], Key.Length > 1 ? Key[1] : string.Empty );
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Text.RegularExpressions;
+using UnityEngine.UI;
+
+public class GoogleMapAppManager : MonoBehaviour
+{
+    public GoogleMap GoogleMapManager;
+    public InputField CoordinatesInputField;
+    public ErrorPanel ErrorPanel;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// Reads the field as a latitude,longitude pair or else as an address, and stores it as the map
+    /// center. The center only takes effect when the map's autoLocateCenter is off.
+    /// </summary>
+    public void HandleCoordinatesRequest() {
+
+        var isErrorcheckingTriggered = false;
+        var errorMessage = string.Empty;
+
+        if (CoordinatesInputField)
+        {
+            // x.xxx,y.yyyy (or with return between coordinates)
+            Match matches = Regex.Match(CoordinatesInputField.text.Trim(), @"^(\-?\d+(\.\d+)?),\s*(\-?\d+(\.\d+)?)$");
+            if (matches.Success && matches.Captures.Count == 4)
+            {                
+                var lat = 0.0f;
+                var longit = 0.0f;
+                if (Single.TryParse(matches.Captures[0].Value, out lat) && Single.TryParse(matches.Captures[2].Value, out longit))
+                {
+                    this.GoogleMapManager.centerLocation.latitude = lat;
+                    this.GoogleMapManager.centerLocation.longitude = longit;
+                }
+                else {
+
+                    isErrorcheckingTriggered = true;
+                    errorMessage = "Bad coordinates format.";
+                } 
+            }
+            else
+            {
+                // Input that fails the coordinate check is sent as an address, untrimmed.
+                this.GoogleMapManager.centerLocation.address = CoordinatesInputField.text;
+            }
+        }
+
+        // A parse failure shows the error panel instead of refreshing the map.
+        if(isErrorcheckingTriggered) {
+
+            ErrorPanel.TriggerErrorMessage(errorMessage);
+        }
+        else {
+
+            GoogleMapManager.Refresh();
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+/// <summary>
+/// One bubble group: a run of consecutive messages from the same sender.
+/// </summary>
+public class MessageView : MonoBehaviour {
+
+    public GameObject MessageItemViewPrefab;
+    public GameObject EmojiMessageItemViewPrefab;
+    public GameObject MessageItemViewContentRoot;
+
+    public Color ColorPeer;
+    public Color ColorOdd;
+
+    private Contact ContactRef;
+    private List<Message> CurrentMessage;
+
+    public void SetContact(Contact InContact) {
+
+        ContactRef = InContact;
+    }
+
+    public void SetMessageDatas(int PositionIndex, List<Message> InMessage) {
+
+        CurrentMessage = InMessage;
+
+        var rawImage = GetComponent<Image>();
+        rawImage.color = PositionIndex % 2 == 0 ? ColorPeer : ColorOdd;
+
+        Refresh();
+    }
+
+    public void Refresh()
+    {
+        CleanMessages();
+
+        for (int i = 0; i < CurrentMessage.Count; i++)
+        {
+            var isEmojiMessage = CurrentMessage[i].Emoji != null;
+            var go = Instantiate(isEmojiMessage ? EmojiMessageItemViewPrefab : MessageItemViewPrefab) as GameObject;
+            var messageItemView = go.GetComponent<MessageItemView>();
+
+            // Time shows on the last message of each same-minute run: 10:01, 10:01, 10:02 shows it
+            // on the second and third. Only the minute field is compared, so 10:01 and 11:01 count
+            // as equal.
+            var displayTime = (i + 1 < CurrentMessage.Count) ? (!CurrentMessage[i].ReceptionDateTime.Minute.Equals(CurrentMessage[i + 1].ReceptionDateTime.Minute)) : true;
+            messageItemView.SetDatas(CurrentMessage[i], displayTime);
+            go.transform.SetParent(MessageItemViewContentRoot.transform);
+        }
+    }
+
+    private void CleanMessages()
+    {
+        // Destroy is deferred to the end of the frame, so old items remain children until then.
+        foreach (Transform t in MessageItemViewContentRoot.transform)
+        {
+            Destroy(t.gameObject);
+        }
+    }
+}
