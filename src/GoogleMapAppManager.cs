@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Text.RegularExpressions;
 using UnityEngine.UI;
 

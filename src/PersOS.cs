@@ -15,27 +15,6 @@ public enum YesOrNo
     No
 }
 
-public enum App
-{
-    Home,
-    Phone,
-    Settings,
-    Files,
-    Message,
-    Clock,
-    Calculator,
-    Music
-}
-
-[System.Serializable]
-public class AppData
-{
-    public GameObject AppGo;
-    public GameObject DesktopAppIconGo;
-
-    public App AppType;
-}
-
 /// <summary>
 /// Scene-wide entry point for opening apps and managing icon notifications. Instance is set in
 /// Awake, so the static helpers work only after that.
