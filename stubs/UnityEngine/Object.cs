@@ -117,7 +117,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
     /// <summary>
