@@ -77,7 +77,7 @@ namespace UnityEngine
         /// </summary>
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
-        public static void Press(KeyCode key) => pressed.Add(key);
+        internal static void Press(KeyCode key) => pressed.Add(key);
 
         internal static void NextFrame()
         {

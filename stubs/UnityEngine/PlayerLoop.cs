@@ -32,7 +32,7 @@ namespace UnityEngine
         /// <summary>
         /// When set, Run keeps to real time.
         /// </summary>
-        public static bool Paced;
+        internal static bool Paced;
 
         public static void Run(float seconds)
         {
