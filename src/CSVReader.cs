@@ -36,9 +36,8 @@ public class CSVReader : MonoBehaviour
 
         string[]    RawLines = { "\r\n", "\n" };
 
-        // Splits on both CRLF and LF. A trailing newline yields an empty key, and a second blank
-        // line then throws on the duplicate key.
-        string[]    LinesFromText = CSVFile.text.Split(RawLines, System.StringSplitOptions.None);
+        // Splits on both CRLF and LF. Blank lines, a trailing newline among them, are skipped.
+        string[]    LinesFromText = CSVFile.text.Split(RawLines, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < LinesFromText.Length; i++)
         {
             string[]    Key = LinesFromText[i].Split(';');

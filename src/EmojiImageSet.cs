@@ -35,11 +35,12 @@ public class EmojiImageSet : MonoBehaviour
         if (foundEmojiManager)
         {
 
-            // With no EmojiManager the sprite is left alone, but EmojiCache still updates so the
-            // lookup is not retried every frame.
+            // With no EmojiManager, or no entry for the emoji, the sprite is left alone, but
+            // EmojiCache still updates so the lookup is not retried every frame.
             EmojiDatasCache = foundEmojiManager.FindEmojiDatasByEmoji(Emoji);
             var image = GetComponent<Image>();
-            image.sprite = EmojiDatasCache.Image;
+            if (EmojiDatasCache != null)
+                image.sprite = EmojiDatasCache.Image;
         }
 
         EmojiCache = Emoji;

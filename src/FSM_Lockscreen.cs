@@ -42,4 +42,12 @@ public class FSM_Lockscreen : StateMachineBehaviour {
 
         AnimatorRef.SetBool("IsLockscreenLocked", false);
     }
+
+    //OnStateExit is called when a transition ends and the state machine finishes evaluating this state
+    override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+
+        var lockScreenApp = PersOS.FindApp(App.Lockscreen);
+        if (lockScreenApp)
+            lockScreenApp.GetComponentInChildren<UISliderControl>().OnLockScreenStateChanged -= HandleOnLockScreenStateChanged;
+    }
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
   
 /// <summary>
 /// Builds a Static Maps request from the inspector settings and downloads the image as a texture.
@@ -56,7 +57,7 @@ public class GoogleMap : MonoBehaviour {
             if (centerLocation.address != string.Empty)
                 qs += "center=" + Uri.EscapeDataString(centerLocation.address);
             else
-                qs += "center=" + Uri.EscapeDataString(string.Format("{0},{1}", centerLocation.latitude, centerLocation.longitude));
+                qs += "center=" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0},{1}", centerLocation.latitude, centerLocation.longitude));
 				
 			qs += "&zoom=" + zoom.ToString();
 		}
@@ -80,7 +81,7 @@ public class GoogleMap : MonoBehaviour {
                 if (loc.address != string.Empty)
                     qs += "|" + Uri.EscapeDataString(loc.address);
                 else
-                    qs += "|" + Uri.EscapeDataString(string.Format("{0},{1}", loc.latitude, loc.longitude));
+                    qs += "|" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0},{1}", loc.latitude, loc.longitude));
             }
         }
 
@@ -99,7 +100,7 @@ public class GoogleMap : MonoBehaviour {
                 if (loc.address != string.Empty)
                     qs += "|" + Uri.EscapeDataString(loc.address);
                 else
-                    qs += "|" + Uri.EscapeDataString(string.Format("{0},{1}", loc.latitude, loc.longitude));
+                    qs += "|" + Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, "{0},{1}", loc.latitude, loc.longitude));
             }
         }
 
@@ -108,10 +109,12 @@ public class GoogleMap : MonoBehaviour {
 
         
         
-        if(www.isDone)
+        if(www.isDone && string.IsNullOrEmpty(www.error))
 		{
-            // OutputMap is replaced on each refresh, then applied to the renderer if requested and
-            // passed to subscribers.
+            // OutputMap is replaced on each successful refresh, the previous one destroyed, then
+            // applied to the renderer if requested and passed to subscribers.
+            if (OutputMap)
+                Destroy(OutputMap);
             OutputMap = www.texture;
 
 			if(setOnCurrentMeshRenderer)

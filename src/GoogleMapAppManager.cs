@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine.UI;
 
@@ -34,12 +35,13 @@ public class GoogleMapAppManager : MonoBehaviour
         {
             // x.xxx,y.yyyy (or with return between coordinates)
             Match matches = Regex.Match(CoordinatesInputField.text.Trim(), @"^(\-?\d+(\.\d+)?),\s*(\-?\d+(\.\d+)?)$");
-            if (matches.Success && matches.Captures.Count == 4)
+            if (matches.Success && matches.Groups.Count == 5)
             {                
                 var lat = 0.0f;
                 var longit = 0.0f;
-                if (Single.TryParse(matches.Captures[0].Value, out lat) && Single.TryParse(matches.Captures[2].Value, out longit))
+                if (Single.TryParse(matches.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && Single.TryParse(matches.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out longit))
                 {
+                    this.GoogleMapManager.centerLocation.address = string.Empty;
                     this.GoogleMapManager.centerLocation.latitude = lat;
                     this.GoogleMapManager.centerLocation.longitude = longit;
                 }

@@ -43,9 +43,8 @@ public class MessageView : MonoBehaviour {
             var messageItemView = go.GetComponent<MessageItemView>();
 
             // Time shows on the last message of each same-minute run: 10:01, 10:01, 10:02 shows it
-            // on the second and third. Only the minute field is compared, so 10:01 and 11:01 count
-            // as equal.
-            var displayTime = (i + 1 < CurrentMessage.Count) ? (!CurrentMessage[i].ReceptionDateTime.Minute.Equals(CurrentMessage[i + 1].ReceptionDateTime.Minute)) : true;
+            // on the second and third. The whole date down to the minute is compared.
+            var displayTime = (i + 1 < CurrentMessage.Count) ? (CurrentMessage[i].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute != CurrentMessage[i + 1].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute) : true;
             messageItemView.SetDatas(CurrentMessage[i], displayTime);
             go.transform.SetParent(MessageItemViewContentRoot.transform);
         }

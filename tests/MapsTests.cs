@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -32,17 +33,34 @@ public class MapsTests : IClassFixture<MapServerFixture>
         Phone.Unlock();
         Phone.Tap("<icon_maps>");
         Phone.WaitFor(() => Phone.Screen.Contains("<image 512x512>"));
-        var requests = server.Queries.Length;
+        Request("Lyon");
+        Assert.StartsWith("?center=Lyon&zoom=13&", server.Queries.Last());
 
-        ConsolePlayer.Execute($"type {Phone.Control("input")} 48.8566,2.3522");
-        Phone.Tap("Go");
-        Phone.WaitFor(() => server.Queries.Length > requests);
+        // Typed after an address, with a space, on a phone that writes decimal commas.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            Request("48.8566, 2.3522");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
 
         var query = server.Queries.Last();
         Assert.StartsWith("?center=48.8566%2C2.3522&zoom=13&size=512x512&scale=1&maptype=roadmap", query);
         Assert.Contains("&markers=size:mid%7Ccolor:red%7Clabel:A%7CEiffel%20Tower%2C%20Paris", query);
         Assert.Contains("&path=weight:5%7Ccolor:blue%7C48.8584%2C2.2945%7C48.8606%2C2.3376", query);
         Assert.Contains("<image 512x512>", Phone.Screen);
+    }
+
+    void Request(string typed)
+    {
+        var requests = server.Queries.Length;
+        ConsolePlayer.Execute($"type {Phone.Control("input")} {typed}");
+        Phone.Tap("Go");
+        Phone.WaitFor(() => server.Queries.Length > requests);
     }
 
     static Texture2D Load(GoogleMap map)

@@ -16,7 +16,7 @@ public class PartsTests
     public void CsvReaderMapsKeysToSentences()
     {
         var csv = Make<CSVReader>();
-        csv.CSVFile = new TextAsset("GREETING;Hello;unused\r\nNO_SENTENCE\nLAST;Bye\n");
+        csv.CSVFile = new TextAsset("GREETING;Hello;unused\r\n\r\nNO_SENTENCE\nLAST;Bye\n");
         PlayerLoop.Frame();
 
         Assert.Equal("Hello", CSVReader.GetSentence("GREETING"));

@@ -27,9 +27,15 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Serializer.Clone(original);
 
         /// <summary>
-        /// Takes effect at the end of the frame.
+        /// Takes effect at the end of the frame for a scene object, at once for an asset.
         /// </summary>
-        public static void Destroy(Object obj) => PlayerLoop.doomed.Add((GameObject)obj);
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject gameObject)
+                PlayerLoop.doomed.Add(gameObject);
+            else
+                obj.destroyed = true;
+        }
 
         public static T FindObjectOfType<T>() where T : Object =>
             Transform.roots.Select(root => root.gameObject.GetComponentInChildren<T>()).FirstOrDefault(found => found != null);

@@ -22,6 +22,11 @@ namespace UnityEngine
 
         public bool isDone => download.IsCompleted;
 
+        /// <summary>
+        /// Null unless the download failed.
+        /// </summary>
+        public string error => download.IsFaulted ? download.Exception.GetBaseException().Message : null;
+
         public byte[] bytes => download.IsCompletedSuccessfully ? download.Result : new byte[0];
 
         /// <summary>
