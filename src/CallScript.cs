@@ -9,9 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public class CallScript : MonoBehaviour
 {
-    //-------------------------------
-    // 1 - Variables
-    //-------------------------------
     public TweenUIHelper TweenHelper;
 
     public RectTransform NumberPanel;
@@ -35,9 +32,6 @@ public class CallScript : MonoBehaviour
 
     private event System.Action OnCallCompleted;
 
-    //-------------------------------
-    // 2 - Unity Functions;
-    //-------------------------------
     void Awake()
     {
         _audio = this.GetComponent<AudioSource>();
@@ -99,17 +93,10 @@ public class CallScript : MonoBehaviour
         }
     }
 
-    //-------------------------------
-    // 4 - Floow;
-    //-------------------------------
     public void HangUp()
     {
         TweenHelper.ForceShow(NumberPanel);
     }
-
-    //-------------------------------
-    // 3 - Calls logic functions;
-    //-------------------------------
 
     void CallOperator()
     {
