@@ -39,7 +39,7 @@ public class MessageView : MonoBehaviour {
         for (int i = 0; i < CurrentMessage.Count; i++)
         {
             var isEmojiMessage = CurrentMessage[i].Emoji != null;
-            var go = Instantiate(isEmojiMessage ? EmojiMessageItemViewPrefab : MessageItemViewPrefab) as GameObject;
+            var go = Instantiate(isEmojiMessage ? EmojiMessageItemViewPrefab : MessageItemViewPrefab);
             var messageItemView = go.GetComponent<MessageItemView>();
 
             // Time shows on the last message of each same-minute run: 10:01, 10:01, 10:02 shows it

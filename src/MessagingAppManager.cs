@@ -190,7 +190,7 @@ public class MessagingAppManager : MonoBehaviour {
 
     private void AddNewMessageView(int PositionIndex, Contact InContact, List<Message> Messages)
     {
-        var messageItem = Instantiate(MessageViewPrefab) as GameObject;
+        var messageItem = Instantiate(MessageViewPrefab);
         var messageView = messageItem.GetComponent<MessageView>();
 
         messageView.SetContact(InContact);

@@ -16,7 +16,7 @@ public class Notifiable : MonoBehaviour {
 
         if (NotificationRef == null) {
 
-            NotificationRef = Instantiate(NotificationPanelPrefab) as GameObject;
+            NotificationRef = Instantiate(NotificationPanelPrefab);
 
             // false keeps the prefab's local layout instead of its world position.
             NotificationRef.GetComponent<RectTransform>().SetParent(transform, false);

@@ -5,9 +5,7 @@ public static class TimeManager {
 
     public static DateTime GetCurrentTime()
     {
-        DateTime currentTime = DateTime.Now;
-
-        return currentTime;
+        return DateTime.Now;
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ public static class TweenRectTransform
 
 	public static void ShowPanel(RectTransform recPanel, OnTweenOver tweenEnd = null) {
 		 
-				Vector2	vecPosition = new Vector2 (0, 0);
+				Vector2	vecPosition = Vector2.zero;
 
 				MovePanel (recPanel, vecPosition, tweenEnd);
 	}
