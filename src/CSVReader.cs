@@ -34,16 +34,16 @@ public class CSVReader : MonoBehaviour
     {
         Datas.Clear();
 
-        string[]    RawLines = { "\r\n", "\n" };
+        string[]    LineSeparators = { "\r\n", "\n" };
 
         // Splits on both CRLF and LF. Blank lines, a trailing newline among them, are skipped.
-        string[]    LinesFromText = CSVFile.text.Split(RawLines, System.StringSplitOptions.RemoveEmptyEntries);
+        string[]    LinesFromText = CSVFile.text.Split(LineSeparators, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < LinesFromText.Length; i++)
         {
-            string[]    Key = LinesFromText[i].Split(';');
+            string[]    Fields = LinesFromText[i].Split(';');
 
             // A line with no ';' maps its key to an empty string.
-            Datas.Add(Key[0], Key.Length > 1 ? Key[1] : string.Empty );
+            Datas.Add(Fields[0], Fields.Length > 1 ? Fields[1] : string.Empty );
         }
     }
 }

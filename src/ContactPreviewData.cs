@@ -21,8 +21,8 @@ public class ContactPreviewData : MonoBehaviour
     public void SetPreviewMessage(MessagingAppManager InAppRef, int PositionIndex, Contact InContact, Message MessageTextPreview) {
 
         AppManagerRef = InAppRef;
-        var rawImage = GetComponent<Image>();
-        rawImage.color = PositionIndex % 2 == 0 ? ColorPeer : ColorOdd;
+        var image = GetComponent<Image>();
+        image.color = PositionIndex % 2 == 0 ? ColorPeer : ColorOdd;
 
         SetPreviewMessage(InContact, MessageTextPreview);
     }

@@ -34,12 +34,12 @@ public class GoogleMapAppManager : MonoBehaviour
         if (CoordinatesInputField)
         {
             // x.xxx,y.yyyy (or with return between coordinates)
-            Match matches = Regex.Match(CoordinatesInputField.text.Trim(), @"^(\-?\d+(\.\d+)?),\s*(\-?\d+(\.\d+)?)$");
-            if (matches.Success && matches.Groups.Count == 5)
+            Match match = Regex.Match(CoordinatesInputField.text.Trim(), @"^(\-?\d+(\.\d+)?),\s*(\-?\d+(\.\d+)?)$");
+            if (match.Success && match.Groups.Count == 5)
             {                
                 var lat = 0.0f;
                 var longit = 0.0f;
-                if (Single.TryParse(matches.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && Single.TryParse(matches.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out longit))
+                if (Single.TryParse(match.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && Single.TryParse(match.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out longit))
                 {
                     this.GoogleMapManager.centerLocation.address = string.Empty;
                     this.GoogleMapManager.centerLocation.latitude = lat;

@@ -15,19 +15,19 @@ public class MessageView : MonoBehaviour {
     public Color ColorOdd;
 
     private Contact ContactRef;
-    private List<Message> CurrentMessage;
+    private List<Message> CurrentMessages;
 
     public void SetContact(Contact InContact) {
 
         ContactRef = InContact;
     }
 
-    public void SetMessageDatas(int PositionIndex, List<Message> InMessage) {
+    public void SetMessageDatas(int PositionIndex, List<Message> InMessages) {
 
-        CurrentMessage = InMessage;
+        CurrentMessages = InMessages;
 
-        var rawImage = GetComponent<Image>();
-        rawImage.color = PositionIndex % 2 == 0 ? ColorPeer : ColorOdd;
+        var image = GetComponent<Image>();
+        image.color = PositionIndex % 2 == 0 ? ColorPeer : ColorOdd;
 
         Refresh();
     }
@@ -36,16 +36,16 @@ public class MessageView : MonoBehaviour {
     {
         CleanMessages();
 
-        for (int i = 0; i < CurrentMessage.Count; i++)
+        for (int i = 0; i < CurrentMessages.Count; i++)
         {
-            var isEmojiMessage = CurrentMessage[i].Emoji != null;
+            var isEmojiMessage = CurrentMessages[i].Emoji != null;
             var go = Instantiate(isEmojiMessage ? EmojiMessageItemViewPrefab : MessageItemViewPrefab);
             var messageItemView = go.GetComponent<MessageItemView>();
 
             // Time shows on the last message of each same-minute run: 10:01, 10:01, 10:02 shows it
             // on the second and third. The whole date down to the minute is compared.
-            var displayTime = (i + 1 < CurrentMessage.Count) ? (CurrentMessage[i].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute != CurrentMessage[i + 1].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute) : true;
-            messageItemView.SetDatas(CurrentMessage[i], displayTime);
+            var displayTime = (i + 1 < CurrentMessages.Count) ? (CurrentMessages[i].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute != CurrentMessages[i + 1].ReceptionDateTime.Ticks / System.TimeSpan.TicksPerMinute) : true;
+            messageItemView.SetDatas(CurrentMessages[i], displayTime);
             go.transform.SetParent(MessageItemViewContentRoot.transform);
         }
     }

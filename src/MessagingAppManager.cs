@@ -105,7 +105,7 @@ public class MessagingAppManager : MonoBehaviour {
         }
     }
 
-    public void SendEmojiToCurrentCurrent(EmojiDatas InEmoji)
+    public void SendEmojiToCurrentContact(EmojiDatas InEmoji)
     {
 
         SendNewEmojiTo(CurrentContact, InEmoji);
@@ -117,7 +117,7 @@ public class MessagingAppManager : MonoBehaviour {
     /// </summary>
     public void HandleKeyboardSubmit()
     {
-        SendEmojiToCurrentCurrent(MessagingKeyboardRef.GetInput());
+        SendEmojiToCurrentContact(MessagingKeyboardRef.GetInput());
         RefreshDiscussion();
 
         MessagingKeyboardRef.ClearInput();
